@@ -13,6 +13,11 @@ namespace ProdocStart
         public static bool Logging { get; set; }
 
         /// <summary>
+        /// The folder that log() writes into: %PROGRAMDATA%\BelriZa Prodoc
+        /// </summary>
+        public static string LogFilesPath { get; } = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), @"BelriZa Prodoc");
+
+        /// <summary>
         /// Log files that are collected in %PROGRAMDATA%\TradeWindow Prodoc (generalized name)
         /// </summary>
         /// <param name="message">Content for the Log</param>
@@ -29,7 +34,7 @@ namespace ProdocStart
             var now = DateTime.Now;
 
             // generalized location of the log files for now.
-            var path = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), @"BelriZa Prodoc");
+            var path = LogFilesPath;
 
             // does the path exist? You have to specify a full path.
             if (!Directory.Exists(path)) Directory.CreateDirectory(path);
