@@ -313,7 +313,7 @@ internal static class Program
 
     public static void CopyFilesRecursively(string sourcePath, string targetPath, string exclude = "")
     {
-        var subFolders = Directory.GetDirectories(sourcePath, "*", SearchOption.AllDirectories).Where(w => !w.Contains(exclude));
+        var subFolders = Directory.GetDirectories(sourcePath, "*", SearchOption.AllDirectories).Where(w => exclude.Length == 0 || !w.Contains(exclude));
 
         //Now Create all of the directories
         foreach (var subFolder in subFolders)
