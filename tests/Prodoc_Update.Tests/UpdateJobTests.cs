@@ -48,6 +48,23 @@ public class UpdateJobTests
         Assert.Equal(version, versionFile[0]);
         Assert.Contains("a.dll", versionFile);
         Assert.Contains("b.json", versionFile);
+        Assert.Single(versionFile, "Prodoc.config");
+    }
+
+    [Fact]
+    public void UpdateFailsWhenAFileCanBeNeitherReplacedNorRenamed()
+    {
+        Environment.SetEnvironmentVariable("SERVICE_CONTROL_DIR", null);
+        var version = FileVersionInfo.GetVersionInfo(BuiltExe).ProductVersion.Replace(".", "-");
+        File.WriteAllText(Path.Combine(_install, "a" + version + ".dll"), "renamed before");
+
+        using (new FileStream(Path.Combine(_install, "a.dll"), FileMode.Open, FileAccess.Read, FileShare.Read))
+        {
+            Assert.Equal("Operation terminated", Update()[0]);
+        }
+
+        Assert.False(File.Exists(Path.Combine(_install, "ProdocVersion.txt")));
+        Assert.Equal("new", File.ReadAllText(Path.Combine(_source, "a.dll")));
     }
 
     [Theory]

@@ -252,7 +252,7 @@ internal static class Program
         foreach (string file in copyToDestinationNames)
         {
             _splashForm.progressBar1.PerformStep();
-            if (!_updateInfo.NewVersions.Contains(file))
+            if (!_updateInfo.NewVersions.Select(Path.GetFileName).Contains(file))
             {
                 _updateInfo.NewVersions.Add(file);
             }
@@ -370,6 +370,7 @@ internal static class Program
                 }
                 catch
                 {
+                    throw;
                 }
             }
             _updateInfo.NewVersions.Add(file);
