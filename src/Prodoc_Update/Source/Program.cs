@@ -86,7 +86,7 @@ internal static class Program
             }
             Directory.CreateDirectory(_updateInfo.BackupVersionPath);
             // stop the service if it exists
-            bool serviceExists = ServiceExistsGetList();
+            bool serviceExists = ServiceExists();
             if (serviceExists)
             {
                 _splashForm.UpdateStatus("Stopping Service");
@@ -153,7 +153,7 @@ internal static class Program
             else
             {
                //ALWAYS START SERVICE IF IT EXISTS
-            bool seviceExists2 = ServiceExistsGetList("ProdocEDI");
+            bool serviceExists = ServiceExists("ProdocEDI");
             if (serviceWasStopped)
             {
                     //STARTING THE SERVICE
@@ -176,7 +176,7 @@ internal static class Program
                     }
                 }
 
-            else if (seviceExists2)
+            else if (serviceExists)
             {
                     try
                     {
@@ -259,8 +259,8 @@ internal static class Program
             newFilesWithPath.Add(file);
         }
 
-        var mergedfiles = GetFiles(_updateInfo.SourceDirectoryPath, "*.exe|*.dll|*.config|*.json", SearchOption.TopDirectoryOnly);
-        foreach (string file in mergedfiles)
+        var leftoverFiles = GetFiles(_updateInfo.SourceDirectoryPath, "*.exe|*.dll|*.config|*.json", SearchOption.TopDirectoryOnly);
+        foreach (string file in leftoverFiles)
         {
             if (!newFilesWithPath.Select(Path.GetFileName).Contains(Path.GetFileName(file)) &&
                 !moveToSoftwareNames.Select(Path.GetFileName).Contains(Path.GetFileName(file)))
@@ -283,8 +283,8 @@ internal static class Program
         string currentDirectoryName = initialDirectoryName;
         while (!File.Exists(Path.Combine(currentDirectoryName, targetFile)))
         {
-            string hasHaveNot = fileNotFoundDlgTriggers++ > 0 ? "still" : String.Empty;
-            var fileNotFoundMessage = targetFile + " is " + hasHaveNot + " not found in\n\n" + currentDirectoryName + ".\n\n Would you like to select the Prodoc install folder which contains " + targetFile + "?";
+            string still = fileNotFoundDlgTriggers++ > 0 ? "still" : String.Empty;
+            var fileNotFoundMessage = targetFile + " is " + still + " not found in\n\n" + currentDirectoryName + ".\n\n Would you like to select the Prodoc install folder which contains " + targetFile + "?";
             string targetFileExtension = Path.GetExtension(targetFile);
             DialogResult fileNotFoundDlgResponse = MessageBox.Show(fileNotFoundMessage,
                 "File was not found", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -380,19 +380,19 @@ internal static class Program
 
     private static UpdateInfo GetUpdateInfoFromArgs(string[] args)
     {
-        UpdateInfo rval = new();
+        UpdateInfo updateInfo = new();
         foreach (string arg in args)
         {
             if (arg.StartsWith("-D:", StringComparison.InvariantCultureIgnoreCase))
             {
-                rval.DestinationPath = arg.Substring(3);
+                updateInfo.DestinationPath = arg.Substring(3);
             }
             else if (arg.StartsWith("-S:", StringComparison.InvariantCultureIgnoreCase))
             {
-                rval.SourceDirectoryPath = arg.Substring(3);
+                updateInfo.SourceDirectoryPath = arg.Substring(3);
             }
         }
-        return rval;
+        return updateInfo;
     }
 
     private static List<string> GetFiles(string sourceFolder, string filters, SearchOption searchOption) =>
@@ -418,7 +418,7 @@ internal static class Program
         process.WaitForExit();
     }
 
-    static bool ServiceExistsGetList(string serviceName = "")
+    static bool ServiceExists(string serviceName = "")
     {
         if (serviceName.Length == 0)
         {
