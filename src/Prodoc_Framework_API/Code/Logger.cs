@@ -69,7 +69,7 @@ namespace ProdocStart
             }
             catch (Exception ex)
             {
-                System.Console.WriteLine(ex.Message.ToString());
+                System.Console.WriteLine(ex.Message);
             }
         }
 

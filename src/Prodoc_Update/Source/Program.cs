@@ -361,17 +361,10 @@ internal static class Program
             }
             catch
             {
-                try
-                {
-                    string archiveFileName = Path.GetFileNameWithoutExtension(destinationPath) + _updateInfo.CurrentInstalledVersion + Path.GetExtension(destinationPath);
-                    string archiveFilePath = Path.Combine(_updateInfo.DestinationPath, archiveFileName);
-                    File.Move(destinationPath, archiveFilePath);
-                    File.Copy(file, destinationPath, true);
-                }
-                catch
-                {
-                    throw;
-                }
+                string archiveFileName = Path.GetFileNameWithoutExtension(destinationPath) + _updateInfo.CurrentInstalledVersion + Path.GetExtension(destinationPath);
+                string archiveFilePath = Path.Combine(_updateInfo.DestinationPath, archiveFileName);
+                File.Move(destinationPath, archiveFilePath);
+                File.Copy(file, destinationPath, true);
             }
             _updateInfo.NewVersions.Add(file);
         }
